@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty marker component with no behaviour.
+/// </summary>
+public class MapControl : MonoBehaviour
+{
+}
