@@ -243,7 +243,7 @@ public class GameManager : MonoBehaviour
         if (shengziControl.Instace.boom())
         {
             Instantiate(_boom);
-
+            shengziControl.Instace.destroyNoom();
         }
     }
     public void ClickStrength()

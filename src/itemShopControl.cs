@@ -37,9 +37,10 @@ public class itemShopControl : MonoBehaviour
                     ApplicationModel.StrenthCnt += 1;
                     break;
                 case "ruby":
-
+                    PlayerPrefs.SetInt("itemkc", 1);
                     break;
                 case "grass":
+                    PlayerPrefs.SetInt("itemmm", 1);
                     break;
                 default:
                     break;

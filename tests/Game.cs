@@ -28,6 +28,7 @@ public sealed class Game : IDisposable
         ApplicationModel.StrenthCnt = strength;
         ApplicationModel.CurrentLevel = ApplicationModel.Levels[level - 1];
         ApplicationModel.adInfo = new AdInfo();
+        foreach (var each in ApplicationModel.Levels) each.StarGet = 0;
         PlayerPrefs.SetInt("itemkc", 0);
         PlayerPrefs.SetInt("itemmm", 0);
         Host.Start();
