@@ -1,27 +1,27 @@
 using System.Globalization;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 public class LevelTests
 {
     [Theory]
-    [InlineData(850, 3)]
-    [InlineData(700, 2)]
-    [InlineData(300, 1)]
-    public void TimeUp_WinGivesCoinsStarsTheNextLevelThenTheShop(float score, int stars)
+    [InlineData(1, 850, 3, 2)]
+    [InlineData(1, 700, 2, 2)]
+    [InlineData(5, 1100, 1, 5)]
+    public void TimeUp_WinGivesCoinsStarsTheNextLevelThenTheShop(int level, float score, int stars, int next)
     {
-        using (var game = new Game(coin: 100))
+        using (var game = new Game(coin: 100, level: level))
         {
             game.Run("click Play", "wait 1");
             GameManager.Instance.score = score;
             game.Run("wait 61");
-            Assert.Equal(100 + (int)score - 300, ApplicationModel.Coin);
+            float gained = score - ApplicationModel.Levels[level - 1].Target;
+            Assert.Equal(gained + "", game.Label("WinGained"));
+            Assert.Equal(100 + gained, ApplicationModel.Coin);
             Assert.Equal(stars, Enumerable.Range(1, 3).Count(i => game.Item("Star" + i).activeSelf));
-            Assert.Equal(stars, ApplicationModel.Levels[0].StarGet);
-            Assert.Equal(2, PlayerPrefs.GetInt("level"));
-            Assert.Equal((score - 300) + "", game.Label("WinGained"));
+            Assert.Equal(stars, ApplicationModel.Levels[level - 1].StarGet);
+            Assert.Equal(next, PlayerPrefs.GetInt("level"));
             game.Run("wait 2.6");
             Assert.NotNull(game.Item("Shop"));
         }
@@ -69,18 +69,6 @@ public class LevelTests
             game.Run("click Pause", "click Home");
             Assert.NotNull(game.Item("Menu"));
             Assert.Equal(1, Time.timeScale);
-        }
-    }
-
-    [Fact]
-    public void TheLastLevelStaysCurrentOnceWon()
-    {
-        using (var game = new Game(level: 5))
-        {
-            game.Run("click Play", "wait 1");
-            GameManager.Instance.score = 1100;
-            game.Run("wait 61");
-            Assert.Equal(5, ApplicationModel.CurrentLevel.LevelId);
         }
     }
 
