@@ -5,10 +5,7 @@ using UnityEngine;
 
 namespace GoogleMobileAds.Api
 {
-    public class Reward : EventArgs
-    {
-        public double Amount;
-    }
+    public class Reward : EventArgs { }
 
     public class RewardBasedVideoAd
     {
@@ -25,7 +22,7 @@ namespace GoogleMobileAds.Api
             if (!_loaded) return;
             _loaded = false;
             Debug.Log("ad: rewarded video shown");
-            if (OnAdRewarded != null) OnAdRewarded(this, new Reward { Amount = 1 });
+            if (OnAdRewarded != null) OnAdRewarded(this, new Reward());
             if (OnAdClosed != null) OnAdClosed(this, EventArgs.Empty);
         }
     }

@@ -40,7 +40,7 @@ namespace UnityEngine
             Unload(true);
             _routines.Clear();
             _destroyQueue.Clear();
-            _time = Time.time = 0;
+            _time = 0;
             Time.timeScale = 1;
             Load(scene);
         }
@@ -59,7 +59,6 @@ namespace UnityEngine
             Time.unscaledDeltaTime = FrameTime;
             Time.deltaTime = Time.smoothDeltaTime = FrameTime * Time.timeScale;
             _time += Time.deltaTime;
-            Time.time = (float)_time;
             for (int i = 0; i < _all.Count; i++)
             {
                 var b = _all[i] as MonoBehaviour;

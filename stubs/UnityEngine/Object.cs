@@ -84,7 +84,6 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         internal bool _awoken, _started;
         public Transform transform { get { return gameObject.transform; } }
-        public string tag { get { return gameObject.tag; } }
         public T GetComponent<T>() where T : class { return gameObject.GetComponent<T>(); }
     }
 

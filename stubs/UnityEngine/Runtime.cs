@@ -16,7 +16,6 @@ namespace UnityEngine
         public static float deltaTime { get; internal set; }
         public static float smoothDeltaTime { get; internal set; }
         public static float unscaledDeltaTime { get; internal set; }
-        public static float time { get; internal set; }
     }
 
     public static class Debug
@@ -71,21 +70,13 @@ namespace UnityEngine
         public static string deviceUniqueIdentifier { get { return Environment.MachineName.ToLowerInvariant(); } }
     }
 
-    public enum SystemLanguage { English, ChineseSimplified, Unknown }
+    public enum SystemLanguage { English, ChineseSimplified }
 
     public static class Application
     {
         public static SystemLanguage systemLanguage
         {
-            get
-            {
-                switch (CultureInfo.CurrentUICulture.TwoLetterISOLanguageName)
-                {
-                    case "en": return SystemLanguage.English;
-                    case "zh": return SystemLanguage.ChineseSimplified;
-                    default: return SystemLanguage.Unknown;
-                }
-            }
+            get { return CultureInfo.CurrentUICulture.TwoLetterISOLanguageName == "zh" ? SystemLanguage.ChineseSimplified : SystemLanguage.English; }
         }
     }
 
