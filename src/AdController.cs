@@ -17,13 +17,17 @@ public class AdController : MonoBehaviour
         {
             instance = this;
         }
+        else
+        {
+            Destroy(gameObject);
+            return;
+        }
         DontDestroyOnLoad(gameObject);
     }
 
     void Start()
     {
-        RewardBasedVideoAd.Instance.LoadAd(adUnitId);
-        postAdLog("load", "video");
+        loadRewardVideo();
     }
 
     public void requestBannerAd()
@@ -62,11 +66,18 @@ public class AdController : MonoBehaviour
         {
             RewardBasedVideoAd.Instance.Show();
             postAdLog("show", "video");
+            loadRewardVideo();
         }
         else
         {
             postAdLog("failShow", "video");
         }
+    }
+
+    private void loadRewardVideo()
+    {
+        RewardBasedVideoAd.Instance.LoadAd(adUnitId);
+        postAdLog("load", "video");
     }
 
     private void postAdLog(string status, string form)

@@ -68,13 +68,18 @@ public class NetworkController : MonoBehaviour
     }
     /// <summary>
     /// The first instance is kept in the static field and survives scene loads; later copies are
-    /// not assigned but are still kept alive.
+    /// destroyed.
     /// </summary>
     void Awake()
     {
         if (instance == null)
         {
             instance = this;
+        }
+        else
+        {
+            Destroy(gameObject);
+            return;
         }
 
         DontDestroyOnLoad(gameObject);
@@ -113,6 +118,7 @@ public class NetworkController : MonoBehaviour
         UnityWebRequest www = UnityWebRequest.Post(ApplicationModel.POST_AD_LOG, wwwForm);
 
         yield return www.Send();
+        www.Dispose();
     }
     /// <param name="platform"> ad platform </param>
     /// <param name="note"> placeholder  tag or ids </param>

@@ -67,7 +67,7 @@ public class shengziControl : MonoBehaviour {
     /// </summary>
     private void strenthConsume(int cnt)
     {
-        if (ropeLtDescr != null)
+        if (_isBack && ropeLtDescr != null)
         {
             ropeLtDescr.cancel();
             tweenObj(gameObject, .5f);
@@ -410,7 +410,7 @@ public class shengziControl : MonoBehaviour {
         }
         if (_isItemStreng)
         {
-            streng = 2.5f;                                          //如果_isItemStreng为真，可以直接来到streng为2.5
+            streng /= 2.5f;                                         //如果_isItemStreng为真，减速倍数除以2.5
         }
         float backTime = Vector3.Distance(transform.localPosition, new Vector3(0, -0.31f, 0)) * streng / speed;    //计算物体归位的时间
         tweenObj(gameObject, backTime);

@@ -17,8 +17,8 @@ public class videoControl : MonoBehaviour {
 	}
 
     /// <summary>
-    /// Runs each time the button comes into view: it resets the reward flag and disables the button
-    /// if no rewarded ad is ready.
+    /// Runs each time the button comes into view: it resets the reward flag and enables the button
+    /// only if a rewarded ad is ready.
     /// </summary>
     void OnBecameVisible() {
         rewarded = false;
@@ -27,6 +27,10 @@ public class videoControl : MonoBehaviour {
         if (!EasyMobile.AdManager.IsRewardedAdReady())
         {
             btnVideo.enabled = false;
+        }
+        else
+        {
+            btnVideo.enabled = true;
         }
     }
 
@@ -37,6 +41,7 @@ public class videoControl : MonoBehaviour {
         if (rewarded)
         {
             Debug.LogWarning("user has been rewarded, won't show again");
+            return;
         }
 
         AdController.instance.ShowRewardVideo();

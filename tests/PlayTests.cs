@@ -155,6 +155,29 @@ public class CatchTests
     }
 
     [Fact]
+    public void StrengthWhileTheHookGoesDown_LeavesItGoing_AndSpeedsALightCatch()
+    {
+        using (var game = new Game(strength: 1))
+        {
+            game.Run("click Play");
+            game.Catch("SmallGold");
+            game.Catch("Diamond", waitBack: false);
+            var hook = shengziControl.Instace;
+            var rest = new Vector3(0, -0.31f, 0);
+            game.Run("wait 0.1");
+            float down = Vector3.Distance(hook.transform.localPosition, rest);
+            game.Run("click Strength", "wait 0.5");
+            Assert.True(hook._isFire);
+            Assert.True(Vector3.Distance(hook.transform.localPosition, rest) > down);
+            for (int i = 0; i < 300 && !hook._isBack; i++) Engine.Step();
+            float reel = Vector3.Distance(hook.transform.localPosition, rest) / hook.speed;
+            int frames = 0;
+            for (; frames < 600 && hook._isBack; frames++) Engine.Step();
+            Assert.InRange(frames / 60f, 0, reel);
+        }
+    }
+
+    [Fact]
     public void Clouds_DriftLeftAndWrap()
     {
         using (var game = new Game())

@@ -68,15 +68,21 @@ public class ShopTests
     }
 
     [Fact]
-    public void Video_RewardsCoinsWhenAnAdIsReady_ElseItIsDisabled()
+    public void Video_RewardsOncePerViewWhenAnAdIsReady_ElseItIsDisabled()
     {
-        using (var game = OpenShop(0))
+        using (var game = new Game())
         {
-            game.Run("click Video");
-            Assert.InRange(ApplicationModel.Coin, 100, 299);
+            game.Run("wait 0.1");
+            GoogleMobileAds.Api.RewardBasedVideoAd.Instance.Show();
             SceneManager.LoadScene("Shop");
             game.Run("wait 0.1", "click Video");
             Assert.Contains("Video is disabled", game.Log);
+            GoogleMobileAds.Api.RewardBasedVideoAd.Instance.LoadAd("default");
+            var video = game.Item("Video");
+            video.SetActive(false);
+            game.Run("wait 0.1");
+            video.SetActive(true);
+            game.Run("wait 0.1", "click Video", "click Video");
             Assert.InRange(ApplicationModel.Coin, 100, 299);
         }
     }

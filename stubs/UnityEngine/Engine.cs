@@ -85,6 +85,11 @@ namespace UnityEngine
                 foreach (var c in r.gameObject._components.ToArray()) Send(c, inside ? "OnBecameVisible" : "OnBecameInvisible");
             }
             _pressed.Clear();
+            if (_pendingScene != null)
+            {
+                Unload(false);
+                Load(_pendingScene);
+            }
             while (_destroyQueue.Count > 0)
             {
                 var o = _destroyQueue[0];
@@ -92,11 +97,6 @@ namespace UnityEngine
                 DestroyNow(o);
             }
             _objects.RemoveAll(g => g._destroyed);
-            if (_pendingScene != null)
-            {
-                Unload(false);
-                Load(_pendingScene);
-            }
         }
 
         static bool Running(Component c)

@@ -43,5 +43,7 @@ namespace UnityEngine.Networking
             catch (Exception e) { error = e.GetBaseException().Message; }
             return this;
         }
+
+        public void Dispose() { }
     }
 }
