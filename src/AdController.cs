@@ -36,7 +36,7 @@ public class AdController : MonoBehaviour
         postAdLog("show", "banner");
     }
 
-    public void requsetAdInter()
+    public void requestAdInter()
     {
         AdManager.LoadInterstitialAd();
         postAdLog("load", "interstitial");

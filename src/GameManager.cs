@@ -30,7 +30,7 @@ public class GameManager : MonoBehaviour
     public float targetSC;
 
     #endregion
-    #region UIFuncitons
+    #region UIFunctions
     #endregion
     #region Functions
 
@@ -72,8 +72,8 @@ public class GameManager : MonoBehaviour
         levelDesp.GetComponent<UILabel>().text = levelStr;
 
         // Maps cycle once levels pass the prefab count, e.g. with 5 maps level 7 uses Map[1].
-        var mapPerfab = Map[(levelId - 1) % Map.Length];
-        Instantiate(mapPerfab); // Instantiate the map according to the levelId
+        var mapPrefab = Map[(levelId - 1) % Map.Length];
+        Instantiate(mapPrefab); // Instantiate the map according to the levelId
 
         StartCoroutine("countDown");
 
@@ -84,7 +84,7 @@ public class GameManager : MonoBehaviour
         if (ApplicationModel.CurrentLevel.LevelId > 1)
             AdController.instance.requestBannerAd();
 
-        AdController.instance.requsetAdInter();
+        AdController.instance.requestAdInter();
         refreshBoomDesp();
         refreshStrengthDesp();
         Umeng.GA.StartLevel(ApplicationModel.CurrentLevel.LevelId + "");
@@ -198,9 +198,9 @@ public class GameManager : MonoBehaviour
     {
         // Stars are measured against the level's MaxGold, not the target: with MaxGold 1000, a
         // score of 950 gives 3 stars and 750 gives 2.
-        float precent = score / ApplicationModel.CurrentLevel.MaxGold;
-        if (precent > 0.9f) return 3;
-        if (precent > 0.7f) return 2;
+        float percent = score / ApplicationModel.CurrentLevel.MaxGold;
+        if (percent > 0.9f) return 3;
+        if (percent > 0.7f) return 2;
         return 1;
     }
 

@@ -172,7 +172,7 @@ public class NetworkController : MonoBehaviour
         StartCoroutine(loadAdInfoCoroutine());
     }
 
-    IEnumerator avtiveHeartBeat()
+    IEnumerator activeHeartBeat()
     {
         // Fire-and-forget ping: the response and any error are not checked.
         WWW www = new WWW(ApplicationModel.ACTIVE_INFO + "?uuid=" + SystemInfo.deviceUniqueIdentifier + "&r=" + getRandomStr());
@@ -181,6 +181,6 @@ public class NetworkController : MonoBehaviour
 
     void sendActiveHeartBeat()
     {
-        StartCoroutine(avtiveHeartBeat());
+        StartCoroutine(activeHeartBeat());
     }
 }

@@ -232,11 +232,11 @@ public class shengziControl : MonoBehaviour {
     /// popups.
     /// </summary>
     IEnumerator waitToColdStrength() {
-        float timeEslaped = 0;
-        while (timeEslaped < StrengthColdTime)
+        float timeElapsed = 0;
+        while (timeElapsed < StrengthColdTime)
         {
-            timeEslaped += Time.deltaTime;
-            SendMsgStrengthPercentChangeTo(timeEslaped / StrengthColdTime);
+            timeElapsed += Time.deltaTime;
+            SendMsgStrengthPercentChangeTo(timeElapsed / StrengthColdTime);
             yield return null;
         }
         _isItemStreng = false;

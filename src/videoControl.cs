@@ -13,7 +13,7 @@ public class videoControl : MonoBehaviour {
 
         rewarded = false;
         GoogleMobileAds.Api.RewardBasedVideoAd.Instance.OnAdRewarded += this.reward;
-        GoogleMobileAds.Api.RewardBasedVideoAd.Instance.OnAdClosed += this.earlyColse;
+        GoogleMobileAds.Api.RewardBasedVideoAd.Instance.OnAdClosed += this.earlyClose;
 	}
 
     /// <summary>
@@ -53,12 +53,12 @@ public class videoControl : MonoBehaviour {
         rewarded = true;
     }
 
-    void earlyColse(object sender,EventArgs args) {
+    void earlyClose(object sender,EventArgs args) {
         Debug.LogWarning(" seems ad video closed early");
     }
 
     void OnDestroy() {
         GoogleMobileAds.Api.RewardBasedVideoAd.Instance.OnAdRewarded -= this.reward;
-        GoogleMobileAds.Api.RewardBasedVideoAd.Instance.OnAdClosed -= this.earlyColse;
+        GoogleMobileAds.Api.RewardBasedVideoAd.Instance.OnAdClosed -= this.earlyClose;
     }
 }
