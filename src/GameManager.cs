@@ -98,7 +98,7 @@ public class GameManager : MonoBehaviour
         shengziControl.OnBoomGain += boomGain;
         shengziControl.OnStrengthGain += strenthGain;
         shengziControl.OnStrengthConsume += strengthConsume;
-        shengziControl.OnStrengthCodePercentChange += strengthPercentChange;
+        shengziControl.OnStrengthColdPercentChange += strengthPercentChange;
         shengziControl.OnScoreChange += scoreChange;
     }
 
@@ -108,7 +108,7 @@ public class GameManager : MonoBehaviour
         shengziControl.OnBoomGain -= boomGain;
         shengziControl.OnStrengthGain -= strenthGain;
         shengziControl.OnStrengthConsume -= strengthConsume;
-        shengziControl.OnStrengthCodePercentChange -= strengthPercentChange;
+        shengziControl.OnStrengthColdPercentChange -= strengthPercentChange;
         shengziControl.OnScoreChange -= scoreChange;
 
     }

@@ -16,7 +16,7 @@ public class shengziControl : MonoBehaviour {
     /// <summary>
     /// Reports the strength cooldown as 0..1, where 1 means ready again.
     /// </summary>
-    public static event StrengthColdPercent OnStrengthCodePercentChange;
+    public static event StrengthColdPercent OnStrengthColdPercentChange;
 
     public delegate void BoomConsume(int cnt);
     public static event BoomConsume OnBoomConsume;
@@ -117,9 +117,9 @@ public class shengziControl : MonoBehaviour {
     }
 
     private void SendMsgStrengthPercentChangeTo(float percentTo) {
-        if (OnStrengthCodePercentChange != null)
+        if (OnStrengthColdPercentChange != null)
         {
-            OnStrengthCodePercentChange(percentTo);
+            OnStrengthColdPercentChange(percentTo);
         }
     }
 
