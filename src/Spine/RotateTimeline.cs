@@ -47,7 +47,7 @@ namespace Spine
 			// The doubled index points at the time slot, and the angle follows it.
 			frameIndex <<= 1;
 			frames[frameIndex] = time;
-			frames[frameIndex + 1] = angle;
+			frames[frameIndex + FRAME_VALUE] = angle;
 		}
 
 		public override void Apply(Skeleton skeleton, float lastTime, float time, ExposedList<Event> firedEvents, float alpha)
